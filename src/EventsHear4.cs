@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Gaze target ending Part2s2's second listening step.
+/// </summary>
+public class EventsHear4 : Events
+{
+    public Part2s2 part;
+    public override void reticle(Vector3 intPos)
+    {
+        for (int i = 0; i < desactives.Length; i++)
+            desactives[i].SetActive(false);
+        part.endHear2();
+        gameObject.SetActive(false);
+    }
+    public GameObject[] desactives;
+}
