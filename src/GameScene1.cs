@@ -11,11 +11,11 @@ public class GameScene1 : MonoBehaviour {
     }
 
     public void LoadPart(int n)  {
-        // Disables the part at n_part, but n_part is never updated here, so later calls disable
-        // that same slot.
+        // Disables the part at n_part.
         parts[n_part-1].enabled = false;
         Part p = parts[n - 1];
         p.LoadLanguage();
         p.enabled = true;
+        n_part = n;
     }
 }
