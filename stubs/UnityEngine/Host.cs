@@ -34,7 +34,16 @@ namespace UnityEngine
         /// <summary>The text of the last GUI.Label drawn in the last frame.</summary>
         public static string Label { get; internal set; }
 
+        /// <summary>How many exceptions the scripts threw; each is logged and the frame goes on, as in Unity.</summary>
+        public static int Errors { get; private set; }
+
         public static void Log(string line) => Output.WriteLine(line);
+
+        internal static void Error(Exception e)
+        {
+            Errors++;
+            Log($"{Time.time:F2} {e.GetType().Name}: {e.Message}\n{e.StackTrace}");
+        }
 
         public static void RegisterScene(string name, Action builder) => scenes[name] = builder;
         public static void RegisterLayer(string name) { if (!layers.ContainsKey(name)) layers[name] = 8 + layers.Count; }
@@ -43,9 +52,10 @@ namespace UnityEngine
         public static GameObject RegisterPrefab(string path, Func<GameObject> builder)
         {
             int first = objects.Count;
+            bool outer = building;
             building = true;
             GameObject p = builder();
-            building = false;
+            building = outer;
             objects.RemoveRange(first, objects.Count - first);
             return prefabs[path] = p;
         }
@@ -78,7 +88,7 @@ namespace UnityEngine
         {
             objects.Clear(); kept.Clear(); invokes.Clear(); coroutines.Clear(); destroys.Clear();
             scenes.Clear(); prefabs.Clear(); layers.Clear();
-            pendingScene = null; Scene = null; Label = null; QuitCalled = false;
+            pendingScene = null; Scene = null; Label = null; QuitCalled = false; Errors = 0;
             Physics.Reset();
             Time.time = 0; Time.deltaTime = 0; Time.frameCount = 0;
         }
@@ -118,7 +128,8 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines.ToList())
                 if (coroutines.Contains(c) && Ready(c)) { coroutines.Remove(c); Resume(c); }
             foreach (Animator a in objects.ToList().SelectMany(g => g.components.OfType<Animator>()).ToList())
-                if (!a.destroyed && a.enabled && a.gameObject.activeInHierarchy) a.Step(FrameTime);
+                if (!a.destroyed && a.enabled && a.gameObject.activeInHierarchy)
+                    try { a.Step(FrameTime); } catch (Exception e) { Error(e); }
             Each("LateUpdate");
             Label = null;
             Each("OnGUI");
@@ -165,7 +176,7 @@ namespace UnityEngine
         internal static void Resume(Coroutine c)
         {
             if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) return;
-            if (!c.routine.MoveNext()) return;
+            try { if (!c.routine.MoveNext()) return; } catch (Exception e) { Error(e); return; }
             c.wait = c.routine.Current;
             c.frame = Time.frameCount;
             if (c.wait is WaitForSeconds w) c.until = Time.time + w.seconds;

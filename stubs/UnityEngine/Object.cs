@@ -157,7 +157,7 @@ namespace UnityEngine
             object[] pass = n == 0 ? null : args.Take(n).ToArray();
             if (pass != null && pass.Length < n) pass = pass.Concat(new object[n - pass.Length]).ToArray();
             try { m.Invoke(this, pass); }
-            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+            catch (TargetInvocationException e) { Host.Error(e.InnerException); }
             return true;
         }
 
