@@ -105,7 +105,7 @@ namespace Example
         /// <summary>The gaze targets the user looks at, with the name a --miss option gives them.</summary>
         IEnumerable<(GameObject target, string kind)> Targets()
         {
-            yield return (World.logoTarget, "logo");
+            if (Rig.part1.enabled) yield return (World.logoTarget, "logo");
             if (World.events1 != null) { yield return (World.events1.GetChild(2).gameObject, "hear"); yield return (World.events1.GetChild(4).gameObject, "down"); }
             if (World.events2 != null) { yield return (World.events2.GetChild(0).gameObject, "hear"); yield return (World.events2.GetChild(10).gameObject, "hear"); }
             if (World.drunk != null && World.drunk.b != null) yield return (World.drunk.b.GetComponent<Bottle>().reticle, "bottle");

@@ -48,6 +48,7 @@ namespace Example
             var g = new GameObject(name);
             if (parent != null) g.transform.parent = parent;
             g.transform.localPosition = new Vector3(x, y, z);
+            g.transform.localRotation = Quaternion.identity;
             if (!active) g.SetActive(false);
             return g;
         }
@@ -328,6 +329,9 @@ namespace Example
             s1.camL = r.camL; s1.camR = r.camR;
             s1.visor = Clip("visor_sc2", 2f);
             Part2s2 s2 = r.part2s2;
+            s2.posCard = new Vector3(0, 1.7f, 1.5f);
+            s2.posSusan = s1.posSusan; s2.rotSusan = s1.rotSusan;
+            s2.posDan = new Vector3(0, 0, 1.5f);
             s2.susan_sc2_part1 = s1.susan_sc2_part1;
             s2.player = player; s2.susan = susan; s2.cameraPlayer = dan;
             s2.phone = phone; s2.rotPhone = phonePose;
@@ -498,7 +502,7 @@ namespace Example
             d.path.animator = d.animator;
             d.path.name_state = "walkoff";
             d.path.right = false;
-            d.path.points = Points(Go("WalkOff").transform, new Vector3(2, 0, 8), new Vector3(5, 0, 12), new Vector3(8, 0, 16));
+            d.path.points = Points(Go("WalkOff").transform, new Vector3(1.5f, 0, 7), new Vector3(3, 0, 9), new Vector3(4.5f, 0, 11));
             d.lookAtPoint = dg.AddComponent<LookAtPoint>().Off();
             d.lookAtPoint.a = d.animator;
             d.parabolic = Points(Go("Parabolic").transform, Vector3.zero, Vector3.zero, Vector3.zero);

@@ -83,9 +83,10 @@ namespace UnityEngine
 
         internal static void RequestScene(string name) => pendingScene = name;
 
-        /// <summary>Clears every object, timer and registration, and sets the clock to zero.</summary>
+        /// <summary>Destroys every object and clears every timer and registration, and sets the clock to zero.</summary>
         public static void Reset()
         {
+            foreach (GameObject g in objects.Concat(prefabs.Values).ToList()) Kill(g);
             objects.Clear(); kept.Clear(); invokes.Clear(); coroutines.Clear(); destroys.Clear();
             scenes.Clear(); prefabs.Clear(); layers.Clear();
             pendingScene = null; Scene = null; Label = null; QuitCalled = false; Errors = 0;
