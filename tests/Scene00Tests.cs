@@ -139,6 +139,9 @@ public class Scene00Tests
         Rig r = s.Rig;
         Player player = r.player;
         s.Until(() => World.police.active);
+        for (int i = 0; i < 10; i++) s.Step();
+        Assert.Equal(60, GameObject.Find("RedBeacon").transform.eulerAngles.y, 0);
+        Assert.Equal(300, GameObject.Find("BlueBeacon").transform.eulerAngles.y, 0);
         s.Until(() => r.player.panelLoading.activeSelf);
         Assert.True(r.dan.rigi.isKinematic && r.dan.activeMesh && r.part4.vhsL.enabled);
         Assert.True(r.part1s2.gameObject.activeSelf && !r.part4.gameObject.activeSelf);

@@ -130,6 +130,7 @@ public class Scene02Tests
         Assert.True(r.part3s2.portal.effect1.activeSelf);
         s.Until(() => r.player.theend.activeSelf);
         Assert.Equal(5, r.player.fblack.index_p);
+        Assert.True(r.player.fblack.effect.GetComponent<Tuboblackhole>().mat.mainTextureOffset.x > 1);
         Assert.Equal(1 << 5, r.main.cullingMask);
         Assert.Equal(1.6f, RenderSettings.ambientIntensity);
         s.Until(() => Host.QuitCalled, 3.1f);
