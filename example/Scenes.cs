@@ -225,8 +225,6 @@ namespace Example
             // The headset rig, at Dan's head.
             GameObject gvr = r.gvrMain = Go("GvrMain", root.transform, 0, 1.7f, 0);
             player.cardboardMain = gvr.transform;
-            player.cardboard = gvr.transform;
-            player.head_character = danHead.transform;
             player.rigMain = gvr.AddComponent<Rigidbody>();
             player.rigMain.isKinematic = true;
             player.boxMain = gvr.AddComponent<BoxCollider>();
@@ -364,7 +362,6 @@ namespace Example
             r.part1.lens = light.AddComponent<LensFlare>();
 
             GameObject logo = Go("Logo", null, 0, 1.5f, 4);
-            logo.layer = LayerMask.NameToLayer("logo");
             Go("Board", logo.transform);
             World.logoTarget = Go("LogoTarget", logo.transform);
             World.logoTarget.AddComponent<EventsLogo>();
@@ -434,7 +431,6 @@ namespace Example
         public static void Scene02(int part)
         {
             Rig r = BuildRig(true, part);
-            r.part1s2.layerMask = -1;
             GameObject env = Go("scene_02");
             Box(Go("Plane (1)", env.transform), 1, false).size = new Vector3(40, 0.1f, 40);
             GameObject light = Go("_Directional light");

@@ -22,7 +22,6 @@ public class CardboardBox : MonoBehaviour { }
 
 public class LODSwitcher : MonoBehaviour
 {
-    int level;
-    public void SetLODLevel(int lodLevel) => level = lodLevel;
-    public int GetLODLevel() => level;
+    /// <summary>Nothing is drawn here, so no distance switches the level: it stays at 0, the full mesh.</summary>
+    public int GetLODLevel() => 0;
 }

@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         internal string name;
         public float normalizedTime { get; internal set; }
-        public float length { get; internal set; }
         public bool IsName(string name) => this.name == name;
     }
 
@@ -86,7 +85,7 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => Info();
 
         AnimatorStateInfo Info() => current == null ? new AnimatorStateInfo { name = "" } :
-            new AnimatorStateInfo { name = current.name, length = current.length, normalizedTime = timeInState / current.length };
+            new AnimatorStateInfo { name = current.name, normalizedTime = timeInState / current.length };
 
         public void SetLookAtPosition(Vector3 p) => lookAtPosition = p;
         public void SetLookAtWeight(float w) => lookAtWeight = w;

@@ -137,7 +137,7 @@ namespace UnityEngine
         Material _material;
         public bool receiveShadows = true;
         public Rendering.ShadowCastingMode shadowCastingMode = Rendering.ShadowCastingMode.On;
-        public Material material { get => _material ??= new Material(); set => _material = value; }
+        public Material material => _material ??= new Material();
     }
 
     public class MeshRenderer : Renderer { }

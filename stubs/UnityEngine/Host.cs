@@ -259,7 +259,7 @@ namespace UnityEngine
             var inactive = new List<GameObject>();
             GameObject Copy(GameObject src, Transform parent)
             {
-                var g = new GameObject(src.name) { tag = src.tag, layer = src.layer };
+                var g = new GameObject(src.name) { tag = src.tag };
                 map[src] = g;
                 map[src.transform] = g.transform;
                 if (!src.activeSelf) inactive.Add(g);

@@ -42,7 +42,6 @@ namespace UnityEngine
             Host.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
 
         public static Object Instantiate(Object original) => Host.Clone((GameObject)original);
-        public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
     }
 
     public sealed class GameObject : Object
@@ -50,7 +49,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         bool _active = true;
         public string tag = "Untagged";
-        public int layer;
         public Transform transform { get; }
         public GameObject gameObject => this;
 
@@ -85,7 +83,6 @@ namespace UnityEngine
             return c;
         }
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
 
         /// <summary>Calls the method on every MonoBehaviour of this object that has it.</summary>
@@ -107,7 +104,7 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+        public string tag => gameObject.tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
     }
