@@ -28,6 +28,8 @@ namespace Example
                     case "--right": o.right = true; break;
                     default: throw new ArgumentException("unknown option " + args[i]);
                 }
+            if (o.scene == "scene_02" && o.part == 3)
+                throw new ArgumentException("scene_02's part 3 can't start alone: Part3s2 takes the scene_03 that Part2s2 loads; run --scene scene_02 --part 2");
             return o;
         }
     }
