@@ -26,8 +26,8 @@ public class GiroWalk : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		AnimatorStateInfo stateInfo = animator.GetCurrentAnimatorStateInfo(0);
-		// identity marks that no goal is set yet; right means facing away from target.
-		if (rotEnd == Quaternion.identity) {
+		// The goal follows target while name_state plays; right means facing away from target.
+		if (rotEnd == Quaternion.identity || stateInfo.IsName(name_state)) {
 			if (right) {
 				rotEnd = Quaternion.LookRotation (transform.position - target.position);
 			}else {

@@ -502,9 +502,9 @@ public class Part3s2 : Part {
 
     public void BeginDestroyGround(){
 
-        // The second assignment overwrites the first, so only Z rotation stays frozen.
+        // X and Z rotation stay frozen, so she can't tip over.
         susan.rigi.constraints=RigidbodyConstraints.FreezeRotationX;
-        susan.rigi.constraints=RigidbodyConstraints.FreezeRotationZ;
+        susan.rigi.constraints|=RigidbodyConstraints.FreezeRotationZ;
 
         susan.a.SetTrigger("ready");
 

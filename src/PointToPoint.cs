@@ -10,8 +10,8 @@ public class PointToPoint : MonoBehaviour {
     public float percentsPerSecond=0.02f;
 
     void Update () {
-        // At 0.02 per second the whole path takes 50 s. The percent is never clamped or reset.
-        currentPathPercent += percentsPerSecond * Time.deltaTime;
+        // At 0.02 per second the whole path takes 50 s; the object then stays at the last point.
+        currentPathPercent = Mathf.Clamp01(currentPathPercent + percentsPerSecond * Time.deltaTime);
         iTween.PutOnPath (gameObject,waypointArray,currentPathPercent);
     }
 }

@@ -66,7 +66,6 @@ public class Susan : MonoBehaviour {
 	
 	public void NotHead(){
 		inc_weight=-2.0f;
-		ikActive=false;
 	}
 	
 	public void reticle() {

@@ -8,7 +8,7 @@ public class Timer : MonoBehaviour {
 	
 	void FixedUpdate() 
 	{
-        // This formats digits, not time: 1234.5 seconds shows as 00:12:35.
-        text.text = (Time.time + add).ToString("00:00:00");
+        // Hours, minutes and seconds: 1234.5 seconds shows as 00:20:34.
+        text.text = System.TimeSpan.FromSeconds(Time.time + add).ToString(@"hh\:mm\:ss");
 	}
 }

@@ -35,8 +35,8 @@ public class Walktopath : MonoBehaviour {
 						rotEnd = Quaternion.LookRotation (end.position - transform.position);
 					}
 				}
-				// When aligned, reports and clears rotEnd, so the next frame aims again from the
-				// current end.
+				// When aligned, reports once and clears rotEnd; the turn starts again at the next
+				// point.
 				if (transform.rotation.ToString () != rotEnd.ToString ()) {
 					if (right) {
 						transform.rotation = Quaternion.RotateTowards (transform.rotation, Quaternion.LookRotation (transform.position - end.position), Time.deltaTime * turnRate);
@@ -48,6 +48,7 @@ public class Walktopath : MonoBehaviour {
 						part.endGiroWalk(id_n,index,end);	
 					}
 					rotEnd=Quaternion.identity;
+					activeGiro=false;
 				}
 			}
 			if (audioSource != null) {

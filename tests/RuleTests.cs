@@ -95,6 +95,34 @@ public class RuleTests
     }
 
     [Fact]
+    public void ATurnFollowsItsMovingTargetAndAPathWalkerReportsEachTurnOnce()
+    {
+        Scene("scene_02", 1);
+        Druck d = World.drunk;
+        GiroWalk g = d.giroWalk;
+        var rec = d.gameObject.AddComponent<Recorder>();
+        g.part = rec; g.turnRate = 90;
+        g.target.position = d.transform.position + new Vector3(5, 0, 0);
+        d.animator.SetTrigger("stop");
+        Play.Frames(() => !g.enabled, 5);
+        Assert.InRange(Quaternion.Angle(d.transform.rotation, Quaternion.LookRotation(g.target.position - d.transform.position)), 0, 6);
+        Assert.Equal(new[] { "giro 1" }, rec.calls);
+
+        Rig r = Scene("scene_00", 3);
+        Susan s = r.susan;
+        rec = s.gameObject.AddComponent<Recorder>();
+        s.a.runtimeAnimatorController = Controllers.SusanPart2();
+        Walktopath path = s.walkTopath;
+        path.points = new[] { Point(s.transform.position.x, s.transform.position.z + 4, "a") };
+        s.transform.LookAt(path.points[0]);
+        path.name_state = "Walk"; path.part = rec; path.enabled = true;
+        s.a.SetTrigger("Walk");
+        Play.Frames(() => !path.enabled, 10);
+        Assert.Equal(new[] { "giro 1 0", "path 1 0 a" }, rec.calls);
+        Assert.Equal(0, Host.Errors);
+    }
+
+    [Fact]
     public void ChangeSoundsStopsShortOfItsLimitsAndInvertSwapsTheDirections()
     {
         Scene("scene_02");

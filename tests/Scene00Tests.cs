@@ -192,6 +192,9 @@ public class Scene00Tests
         Assert.True(mill.transform.position == millStart);
         Assert.Equal(300, GameObject.Find("Pruebas").transform.eulerAngles.x, 1);
         Assert.Equal("LOD 0", Host.Label);
-        Assert.Equal((Time.time + 30).ToString("00:00:00"), GameObject.Find("Clock").GetComponent<UnityEngine.UI.Text>().text);
+        GameObject clock = GameObject.Find("Clock");
+        clock.GetComponent<Timer>().add = 60;
+        s.Step();
+        Assert.Equal("00:01:08", clock.GetComponent<UnityEngine.UI.Text>().text);
     }
 }
