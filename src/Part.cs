@@ -12,7 +12,7 @@ public class Part : MonoBehaviour {
     public virtual void endWalkToPoint(ushort n) { }
     public virtual void endGiroWalk(ushort n) { }
     public virtual void endGiroWalk(ushort n,int index, Transform p) { }
-    public virtual void endWalkPathk(ushort n,int index, Transform p) { }
+    public virtual void endWalkPath(ushort n,int index, Transform p) { }
     public virtual void endState(ushort n) { }
     public virtual void restart_game() { }
 

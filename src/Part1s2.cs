@@ -364,7 +364,7 @@ public class Part1s2 : Part
 	/// <summary>
 	/// Id 1 comes from the path walk started in BeginDrunck, handing over to the turn-walk.
 	/// </summary>
-	public override void endWalkPathk(ushort n, int index, Transform p)
+	public override void endWalkPath(ushort n, int index, Transform p)
 	{
 		switch(n)
 		{

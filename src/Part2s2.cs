@@ -279,7 +279,7 @@ public class Part2s2 : Part {
         Invoke("fall", 2.3f);
 	}
 	
-	public override void endWalkPathk(ushort n, int index, Transform p){
+	public override void endWalkPath(ushort n, int index, Transform p){
 		switch(n){
 		case 1:
 			if(index == 2){

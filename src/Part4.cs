@@ -303,7 +303,7 @@ public class Part4 : Part {
         Invoke("endpolice_talk5", a.length);
     }
 
-    public override void endWalkPathk(ushort n,int index,Transform p){
+    public override void endWalkPath(ushort n,int index,Transform p){
     }
 
     public void endpolice_talk5(){

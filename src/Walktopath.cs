@@ -72,7 +72,7 @@ public class Walktopath : MonoBehaviour {
 					end_state=string.Empty;
 					
 					if(part!=null){
-						part.endWalkPathk(id_n,index,end);	
+						part.endWalkPath(id_n,index,end);	
 					}
 					part = null;
 					
@@ -84,7 +84,7 @@ public class Walktopath : MonoBehaviour {
 					// of range.
 					if(!isPoint && this.enabled){
 						if(part!=null){
-							part.endWalkPathk(id_n,index,end);	
+							part.endWalkPath(id_n,index,end);	
 						}
 						activeGiro=true;
 						index++;

@@ -11,7 +11,7 @@ public class Recorder : Part
     public override void endWalkToPoint(ushort n) => calls.Add("walk " + n);
     public override void endGiroWalk(ushort n) => calls.Add("giro " + n);
     public override void endGiroWalk(ushort n, int index, Transform p) => calls.Add($"giro {n} {index}");
-    public override void endWalkPathk(ushort n, int index, Transform p) => calls.Add($"path {n} {index} {p.name}");
+    public override void endWalkPath(ushort n, int index, Transform p) => calls.Add($"path {n} {index} {p.name}");
     public override void endState(ushort n) => calls.Add("state " + n);
     public override void restart_game() => calls.Add("restart");
 }
