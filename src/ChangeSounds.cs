@@ -13,21 +13,20 @@ public class ChangeSounds : MonoBehaviour {
         // with a max of 1 stays at 0.95.
         for (int i = 0; i < audios.Length; i++)
         {
-            AudioSource s = audios[i];
-            float f = velocity[i];
-            float d = f * Time.deltaTime;
-            if (f > 0)
+            AudioSource source = audios[i];
+            float step = velocity[i] * Time.deltaTime;
+            if (velocity[i] > 0)
             {
-                if (d + s.volume < max[i])
+                if (step + source.volume < max[i])
                 {
-                    s.volume = d + s.volume;
+                    source.volume = step + source.volume;
                 }
             }
             else
             {
-                if (d + s.volume > min[i])
+                if (step + source.volume > min[i])
                 {
-                    s.volume = d + s.volume;
+                    source.volume = step + source.volume;
                 }
             }
         }
@@ -39,9 +38,7 @@ public class ChangeSounds : MonoBehaviour {
     public void invert() {
         for (int i = 0; i < audios.Length; i++)
         {
-            float f = velocity[i];
-            f = -f;
-            velocity[i] = f;
+            velocity[i] = -velocity[i];
         }
     }
 }

@@ -97,7 +97,7 @@ public class Druck : MonoBehaviour
 	}
 	public void bottle()
 	{
-		b = (GameObject)Instantiate(prefab);
+		b = Instantiate(prefab);
 		b.transform.parent = handL;
 		b.transform.localPosition = Vector3.zero;
 		b.transform.localRotation = Quaternion.identity;
@@ -297,9 +297,7 @@ public class Druck : MonoBehaviour
 		{
 			// A factor of deltaTime*100 is above 1 at normal frame rates, so Lerp clamps and snaps
 			// straight to the stored start position.
-			Vector3 uu = Vector3.Lerp(transform.position, position, Time.deltaTime * offset_time);
-
-			transform.position = uu;
+			transform.position = Vector3.Lerp(transform.position, position, Time.deltaTime * offset_time);
 		}
 		
 	}

@@ -22,22 +22,22 @@ public class LanguageManager : MonoBehaviour {
 		// falls back to English.
 		lan = Application.systemLanguage.ToString();
 		
-		AudioClip[] cl= Resources.LoadAll<AudioClip>("dialogs/"+lan);
-		if(cl.Length<=0){
-		cl= Resources.LoadAll<AudioClip>("dialogs/English");
+		AudioClip[] clips= Resources.LoadAll<AudioClip>("dialogs/"+lan);
+		if(clips.Length<=0){
+		clips= Resources.LoadAll<AudioClip>("dialogs/English");
 		}
 		effect = Resources.LoadAll<AudioClip>("dialogs/effect");
 		
-		for(int i=0;i<cl.Length;i++){
-            AudioClip temp = cl[i];
+		for(int i=0;i<clips.Length;i++){
+            AudioClip clip = clips[i];
             // Clips whose name contains a hyphen go to the secondary list; the order follows
             // LoadAll.
-            if (temp.name.IndexOf("-") >= 0)
+            if (clip.name.IndexOf("-") >= 0)
             {
-                dialogs_secundary.Add(temp);
+                dialogs_secundary.Add(clip);
                 continue; 
             }
-            dialogs.Add(cl[i]);
+            dialogs.Add(clip);
 		}
 		
 		// Expects child 0 to hold GameScene1 and child 1 GameScene2.

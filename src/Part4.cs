@@ -197,8 +197,6 @@ public class Part4 : Part {
     }
 
     public void notviewplayer() {
-        var  p = events.transform.GetChild(6).position;
-        var port = events.transform.GetChild(7).position;
         player.susan.transform.LookAt(player.cameraPlayer.transform);
         player.susan.lookAt.target = player.cameraPlayer.transform;
         player.susan.lookAt.enabled = true;

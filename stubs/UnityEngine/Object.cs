@@ -42,6 +42,7 @@ namespace UnityEngine
             Host.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
 
         public static Object Instantiate(Object original) => Host.Clone((GameObject)original);
+        public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
     }
 
     public sealed class GameObject : Object
