@@ -407,7 +407,7 @@ namespace Example
             Ambient();
         }
 
-        /// <summary>The motion of the street (J18's pieces) on the objects that carry it.</summary>
+        /// <summary>The motion of the street on the objects that carry it.</summary>
         static void Ambient()
         {
             Go("Fan", null, 3, 3, 6).AddComponent<Rotate>();

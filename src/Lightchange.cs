@@ -10,15 +10,15 @@ public class Lightchange : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		RenderSettings.ambientMode = UnityEngine.Rendering.AmbientMode.Trilight;
-		Color uppers;
-		Color middles;
-		Color groundss;
-		ColorUtility.TryParseHtmlString("#CADDB4FF",out uppers);
-		ColorUtility.TryParseHtmlString("#6580ACFF",out middles);
-		ColorUtility.TryParseHtmlString("#2D323AFF",out groundss);
-		RenderSettings.ambientSkyColor = uppers;
-		RenderSettings.ambientEquatorColor = middles;
-		RenderSettings.ambientGroundColor = groundss;
+		Color skyColor;
+		Color equatorColor;
+		Color groundColor;
+		ColorUtility.TryParseHtmlString("#CADDB4FF",out skyColor);
+		ColorUtility.TryParseHtmlString("#6580ACFF",out equatorColor);
+		ColorUtility.TryParseHtmlString("#2D323AFF",out groundColor);
+		RenderSettings.ambientSkyColor = skyColor;
+		RenderSettings.ambientEquatorColor = equatorColor;
+		RenderSettings.ambientGroundColor = groundColor;
 		// minai sets the ambient brightness.
 		RenderSettings.ambientIntensity = minai;
 		// Disabling after Start keeps these settings from being applied again.
